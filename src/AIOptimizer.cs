@@ -14,7 +14,7 @@ public class AIOptimizer : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        
+        CheckAll();
     }
     void CheckAll()
     {

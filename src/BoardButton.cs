@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class BoardButton : MonoBehaviour
+{
+	internal bool toggle = true;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class CarCollider : MonoBehaviour
+{
+	internal bool isStationAwarded;
+	internal bool isBusStation;
+}

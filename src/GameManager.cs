@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GameManager
+{
+	public static bool isMobilePlatform = Application.isMobilePlatform;
+}

@@ -1,0 +1,14 @@
+public class PersistentLocalSingleton<T> where T : new()
+{
+	static T instance;
+
+	public static T Instance
+	{
+		get
+		{
+			if (instance == null)
+				instance = new T();
+			return instance;
+		}
+	}
+}

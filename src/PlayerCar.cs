@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PlayerCar : CustomUnitySingleton<PlayerCar>
+{
+	public GameObject[] cars;
+}

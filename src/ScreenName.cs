@@ -1,0 +1,5 @@
+public enum ScreenName
+{
+	Titlescreen,
+	Game
+}
