@@ -243,10 +243,8 @@ public class Scene
 	void ShowLevels()
 	{
 		var data = DataManager.Instance;
-		int done;
-		data.persistentObject.levelsDone.TryGetValue(data.currentPack, out done);
 		for (int i = 0; i < levelButtons.Length; i++)
-			levelButtons[i].setButton(i, data.isLevelActive(data.currentPack, i), i < done, PlayLevel);
+			levelButtons[i].setButton(i, data.isLevelActive(data.currentPack, i), i < data.levelsDone(data.currentPack), PlayLevel);
 		mainMenu.SetActive(false);
 		levelsPanel.SetActive(true);
 	}

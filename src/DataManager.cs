@@ -16,7 +16,7 @@ public class DataManager : MonoBehaviour
 		Instance = this;
 	}
 
-	int levelsDone(int pack)
+	internal int levelsDone(int pack)
 	{
 		int done;
 		persistentObject.levelsDone.TryGetValue(pack, out done);

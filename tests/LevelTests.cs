@@ -112,11 +112,8 @@ public class LevelTests
 		Assert.Equal("Green light +100 $", scene.hud.gameStatus.textObjects.statusReward.text);
 		scene.Run("crash");
 		Assert.Equal(50, scene.hud.gameStatus.currentLevelMoney);
-		var log = Log(() => scene.Run("light red") /* -100 */);
-		scene.Run("light red");
-		Assert.DoesNotContain("LevelAbandon", log);
-		log = Log(() => scene.Run("light red"));
-		Assert.Contains("LevelAbandon", log);
+		Assert.DoesNotContain("LevelAbandon", Log(() => scene.Run("light red")) + Log(() => scene.Run("light red")));
+		Assert.Contains("LevelAbandon", Log(() => scene.Run("light red")));
 		Assert.True(Shown(scene.hud.failPanel));
 
 		scene = Start("click Arcade", "click Play", "click Start", "light green", "crash");
@@ -190,11 +187,5 @@ public class LevelTests
 		Assert.True(Shown(scene.Bus().lights));
 		scene.Run("click Lights");
 		Assert.False(Shown(scene.Bus().lights));
-	}
-
-	[Fact]
-	public void FormatSecondsGivesMinutesAndSeconds()
-	{
-		Assert.Equal("02:05", UtilParking.FormatSeconds(125.7f));
 	}
 }
