@@ -205,9 +205,9 @@ public class GameHud : CustomUnitySingleton<GameHud>
                 }
             }
         }
-        else if (dataManager.currentGameType == GameType.Arcade)
+        else if (dataManager.currentGameType == GameType.Arcade && currentState == ParkingState.Game)
         {
-            // Arcade: a fixed 180 second run that ends as a win, triggered once.
+            // Arcade: a fixed 180 second run, counted only in Game, that ends as a win, triggered once.
             if (levelTime < 180)
             {
                 levelTime += Time.deltaTime;
@@ -465,13 +465,17 @@ public class GameHud : CustomUnitySingleton<GameHud>
         completePanel.SetActive(false);
     }
 
+    private Action<string> continueFromLose;
+
     public void clickContinueFromLose()
     {
         // Stays End until the rewarded video result handler puts the state back to Game and clears
         // the console.
         currentState = ParkingState.End;
-        HeyzapHandler.Instance.OnRewardedVideoAdResultComplete += (a)=>
+        HeyzapHandler.Instance.OnRewardedVideoAdResultComplete -= continueFromLose;
+        continueFromLose = (a)=>
         {
+            HeyzapHandler.Instance.OnRewardedVideoAdResultComplete -= continueFromLose;
             PersistentLocalSingleton<AnalyticsManager>.Instance.levelEvent("LevelContinueWithAds");
             currentState = ParkingState.Game;
             failPanel.setVisible(false);
@@ -479,6 +483,7 @@ public class GameHud : CustomUnitySingleton<GameHud>
             busHUD.SetActive(true);
             gameStatus.ResetConsole();
         };
+        HeyzapHandler.Instance.OnRewardedVideoAdResultComplete += continueFromLose;
         HeyzapHandler.Instance.ShowRewardedVideoAds();
     }
 

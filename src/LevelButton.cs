@@ -56,8 +56,8 @@ public class LevelButton : MonoBehaviour
         {
             if (localIndex > 0)
             {
-                // Shown when the previous level is active and the next one is not.
-                unlockButton.SetActive(PersistentLocalSingleton<GlobalAdManager>.Instance.hasVideo("rewardedVideo") && DataManager.Instance.isLevelActive(DataManager.Instance.currentPack, localIndex - 1) && !DataManager.Instance.isLevelActive(DataManager.Instance.currentPack, localIndex + 1));
+                // Shown when the previous level is active and this one is not.
+                unlockButton.SetActive(PersistentLocalSingleton<GlobalAdManager>.Instance.hasVideo("rewardedVideo") && DataManager.Instance.isLevelActive(DataManager.Instance.currentPack, localIndex - 1) && !DataManager.Instance.isLevelActive(DataManager.Instance.currentPack, localIndex));
             }
             else if (localIndex == 0 && DataManager.Instance.currentPack > 0)
             {

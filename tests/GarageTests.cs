@@ -126,7 +126,7 @@ public class GarageTests
 		Assert.Equal("1", buttons[0].levelIndex.text);
 		Assert.True(Shown(buttons[0].completed) && !Shown(buttons[1].completed));
 		Assert.True(Shown(buttons[2].locked) && !Shown(buttons[2].levelIndex.gameObject));
-		Assert.True(Shown(buttons[1].unlockButton) && !Shown(buttons[0].unlockButton));
+		Assert.True(Shown(buttons[2].unlockButton) && !Shown(buttons[1].unlockButton) && !Shown(buttons[0].unlockButton));
 		scene.Run("click Level3");
 		Assert.True(Shown(scene.levelsPanel));
 		scene.Run("click Level2");

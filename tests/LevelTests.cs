@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 using static Play;
@@ -53,7 +54,7 @@ public class LevelTests
 	[Fact]
 	public void ArcadeEndsOnceAfterThreeMinutes()
 	{
-		var scene = Start("click Arcade", "click Play", "click Start", "wait 179.5");
+		var scene = Start("click Arcade", "click Play", "wait 181", "click Start", "click Pause", "wait 181", "click Resume", "wait 179.5");
 		Assert.False(Shown(scene.hud.arcadePanel));
 		scene.Run("wait 1");
 		Assert.True(Shown(scene.hud.arcadePanel));
@@ -177,6 +178,13 @@ public class LevelTests
 		scene.hud.clickAbandonLevel();
 		Assert.False(Shown(scene.hud.failPanel.GetComponent<FailPanel>().nextLevel));
 		scene.hud.clickContinueFromLose();
+		Assert.Equal(State.End, scene.hud.currentState);
+
+		HeyzapHandler.Instance.PreloadRewardedVideoAd();
+		Assert.Single(Regex.Matches(Log(scene.hud.clickContinueFromLose), "LevelContinueWithAds"));
+		scene.hud.clickAbandonLevel();
+		HeyzapHandler.Instance.PreloadRewardedVideoAd();
+		HeyzapHandler.Instance.ShowRewardedVideoAds();
 		Assert.Equal(State.End, scene.hud.currentState);
 	}
 
