@@ -82,7 +82,6 @@ public class Scene
 		physics.maxSpeedForward = 60 + 5 * index;
 		physics.maxBrakeForce = 30000 + 5000 * index;
 		physics.maxDriveForce = 40000 + 5000 * index;
-		physics.defaultGroundGrip = 1;
 		var controls = bus.AddComponent<BusControls>();
 		controls.capacity = 20 + 5 * index;
 		controls.doors = new[] { Obj("FrontDoor", bus).AddComponent<BusDoor>(), Obj("BackDoor", bus).AddComponent<BusDoor>() };

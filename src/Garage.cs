@@ -275,7 +275,6 @@ public class Garage : CustomUnitySingleton<Garage>
         float speed = carPerformance.maxSpeedForward;
         float nos = carPerformance.maxBrakeForce;
         float handling = carPerformance.maxDriveForce;
-        float driftAdjust = carPerformance.defaultGroundGrip;
 
         busCapacity.text = performanceArray[carIndex].GetComponent<BusControls>().capacity.ToString();
 	

@@ -5,7 +5,7 @@ namespace EVP
 {
     public class VehicleController : MonoBehaviour
     {
-        public float maxSpeedForward, maxBrakeForce, maxDriveForce, defaultGroundGrip;
+        public float maxSpeedForward, maxBrakeForce, maxDriveForce;
     }
 
     public class VehicleCameraController : MonoBehaviour
