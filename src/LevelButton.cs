@@ -29,7 +29,7 @@ public class LevelButton : MonoBehaviour
     {
         localIndex = index;
         // Shown one-based, so index 0 reads "1". A locked level hides the number.
-        levelIndex.text = (index + 1).ToString(("0"));
+        levelIndex.text = (index + 1).ToString("0");
         locked.SetActive(isFree == false);
         if (isFree == false)
         {

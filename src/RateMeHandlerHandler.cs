@@ -23,10 +23,10 @@ public class RateMeHandlerHandler : MonoBehaviour {
 
 	public void ShowStart () {
 		// StartedRHH steps 0 to 1 to 2, so only the second call shows the prompt, and never again.
-		if ((PlayerPrefs.GetInt("StartedRHH", 0) == 1)) {
+		if (PlayerPrefs.GetInt("StartedRHH", 0) == 1) {
 			Singleton<WelbeVel.Rateme.RatemeHandler>.Instance.SecureShowNow ();
 			PlayerPrefs.SetInt("StartedRHH",2);
-		}else if ((PlayerPrefs.GetInt("StartedRHH", 0) == 0)) {
+		}else if (PlayerPrefs.GetInt("StartedRHH", 0) == 0) {
 			PlayerPrefs.SetInt("StartedRHH",1);
 		}
 	}
