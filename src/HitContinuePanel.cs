@@ -3,9 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Holds no behaviour; the empty public constructor adds nothing to the default.
+/// Holds no behaviour.
 /// </summary>
 public class HitContinuePanel : MonoBehaviour {
-
-	public HitContinuePanel(){}
 }
